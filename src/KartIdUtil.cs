@@ -84,10 +84,10 @@ namespace Brabevia
         }
 
 
-        public static int KartIdKontrol2(string KartId, GLDocument personelTb,out string personelId)
+        public static int KartIdKontrol2(string KartId, GLDocument personelTb, int companyId, out string personelId)
         {
             personelId = "";
-            bool sonuc = personelTb.Get("KartId = '" + Quote(KartId) + "' OR YedekKartId = '" + Quote(KartId) + "'");
+            bool sonuc = personelTb.Get("CompanyId = " + companyId + " AND (KartId = '" + Quote(KartId) + "' OR YedekKartId = '" + Quote(KartId) + "')");
             if (personelTb.FoundCount < 1)
             {
                 return 1;

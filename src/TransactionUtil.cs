@@ -184,7 +184,7 @@ namespace Brabevia
             sql.Append("SELECT TransactionId, Yon FROM PersonelTransaction WHERE PersonelId = " + SqlId(personelId));
             if (HareketYonlendirmeTip == 0 || HareketYonlendirmeTip == 2)
             {
-                sql.Append(" AND Aktif = 0 AND Tarih > " + DateTimeUtil.D2t(tarih) + " Order by Tarih, Yon"); 
+                sql.Append(" AND Aktif = 0 AND Tarih > " + DateTimeUtil.Dt(tarih) + " Order by Tarih, Yon"); 
             }
             if (HareketYonlendirmeTip == 1)
             {
@@ -397,7 +397,7 @@ namespace Brabevia
 
             string kartId = personelTb.GetItem("KartId");
             string HedefPersonelId = "";
-            int errno = KartIdUtil.KartIdKontrol2(kartId, personelTb, out HedefPersonelId);
+            int errno = KartIdUtil.KartIdKontrol2(kartId, personelTb, HedefFirma, out HedefPersonelId);
             if (errno != 0)
 		        return sayi; 
 

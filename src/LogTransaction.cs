@@ -1,0 +1,11 @@
+using System;
+
+namespace PdksLib
+{
+    public class LogTransaction
+    {
+        public int machineNumber;
+        public String IndRegID;
+        public DateTime DateTimeRecord;
+    }
+}

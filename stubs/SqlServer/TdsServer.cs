@@ -25,7 +25,7 @@ namespace SqlServer
 
         private const int PacketSize = 4096;
         private static readonly DateTime SqlEpoch = new DateTime(1900, 1, 1);
-        private static readonly string[] DateFormats = { "yyyyMMdd HH:mm:ss", "yyyyMMdd HH:mm", "yyyyMMdd", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd HH:mm", "yyyy-MM-dd" };
+        private static readonly string[] DateFormats = { "yyyyMMdd HH:mm:ss", "yyyyMMdd HH:mm", "yyyyMMdd" };
 
         private TcpListener listener;
         private SqliteConnection db;
@@ -68,7 +68,7 @@ namespace SqlServer
             return s;
         }
 
-        public static string Rewrite(string sql)
+        private static string Rewrite(string sql)
         {
             sql = Regex.Replace(sql, @"\bINT\s+IDENTITY\s*\(\s*1\s*,\s*1\s*\)", "INTEGER", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bwith\s*\(\s*index\s*=\s*(\w+)\s*\)", "INDEXED BY $1", RegexOptions.IgnoreCase);

@@ -15,7 +15,7 @@ namespace Brabevia
         {
             String personelId = "";
             GLDocument personelTb = new GLDocument("Personel", TopClass.SI.ConnectionString);
-            personelTb.Get("CompanyId = " + TopClass.SI.CompanyId + " AND KartId= '" + Quote(KartId) + "'");
+            personelTb.Get("CompanyId = '" + Quote(companyId) + "' AND KartId= '" + Quote(KartId) + "'");
             if (personelTb.FoundCount > 0)
             {
                 personelId = personelTb.GetItem("PersonelId"); 

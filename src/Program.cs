@@ -54,7 +54,10 @@ namespace Brabevia
                 {
                     int rn = m.GetRecordNumber();
                     if (rn == 0)
+                    {
+                        m.DisConnect();
                         continue;
+                    }
                 }
 
 
@@ -62,7 +65,6 @@ namespace Brabevia
                 if (bIsConnected)
                 {
                     List<LogTransaction> list = m.GetTransactions();
-                    m.CleanAll();
 
                     if (list.Count > 0)
                     {
@@ -82,6 +84,7 @@ namespace Brabevia
                             wrtTBackUp.Close();
                         }
                     }
+                    m.CleanAll();
 
                     m.DisConnect();
                 }

@@ -15,8 +15,15 @@ namespace Brabevia
             TopClass.Update();
 
             GLDocument personelTb = new GLDocument("Personel", TopClass.SI.ConnectionString);
-            DataTable dt = personelTb.GetDataTableSQL("SELECT * FROM Personel WHERE CompanyId = " + TopClass.SI.CompanyId);
-            personelTb.Close();
+            DataTable dt;
+            try
+            {
+                dt = personelTb.GetDataTableSQL("SELECT * FROM Personel WHERE CompanyId = " + TopClass.SI.CompanyId);
+            }
+            finally
+            {
+                personelTb.Close();
+            }
 
             Dictionary<String, PersonelItemData> kartIds = new Dictionary<String, PersonelItemData>();
             foreach (DataRow r in dt.Rows)
@@ -41,27 +48,33 @@ namespace Brabevia
             }
 
             GLDocument transactionTb = new GLDocument("PersonelTransaction", TopClass.SI.ConnectionString);
-            foreach (LogTransaction lg in list)
+            try
             {
-                String personelId;
-                int maxCalismaSaati;
-                if (KartIdUtil.KartIdKontrolinList(lg.IndRegID, kartIds, lg.DateTimeRecord, out personelId, out maxCalismaSaati) != 0)
-                    continue;
+                foreach (LogTransaction lg in list)
+                {
+                    String personelId;
+                    int maxCalismaSaati;
+                    if (KartIdUtil.KartIdKontrolinList(lg.IndRegID, kartIds, lg.DateTimeRecord, out personelId, out maxCalismaSaati) != 0)
+                        continue;
 
-                int yon = TransactionUtil.YonBul(transactionTb, personelId, lg.DateTimeRecord, TopClass.CI.HareketYonlendirmeTip, maxCalismaSaati);
+                    int yon = TransactionUtil.YonBul(transactionTb, personelId, lg.DateTimeRecord, TopClass.CI.HareketYonlendirmeTip, maxCalismaSaati);
 
-                transactionTb.SetItem("CompanyId", TopClass.SI.CompanyId);
-                transactionTb.SetItem("PersonelId", personelId);
-                transactionTb.SetItem("Tarih", lg.DateTimeRecord);
-                transactionTb.SetItem("Yon", yon);
-                transactionTb.SetItem("Kaynak", 0);
-                transactionTb.SetItem("TerminalId", lg.machineNumber);
-                transactionTb.SetItem("Fonksiyon", 0);
-                transactionTb.Add();
+                    transactionTb.SetItem("CompanyId", TopClass.SI.CompanyId);
+                    transactionTb.SetItem("PersonelId", personelId);
+                    transactionTb.SetItem("Tarih", lg.DateTimeRecord);
+                    transactionTb.SetItem("Yon", yon);
+                    transactionTb.SetItem("Kaynak", 0);
+                    transactionTb.SetItem("TerminalId", lg.machineNumber);
+                    transactionTb.SetItem("Fonksiyon", 0);
+                    transactionTb.Add();
 
-                TransactionUtil.YonDuzelt(transactionTb, personelId, lg.DateTimeRecord, yon, TopClass.CI.HareketYonlendirmeTip);
+                    TransactionUtil.YonDuzelt(transactionTb, personelId, lg.DateTimeRecord, yon, TopClass.CI.HareketYonlendirmeTip);
+                }
             }
-            transactionTb.Close();
+            finally
+            {
+                transactionTb.Close();
+            }
         }
     }
 }

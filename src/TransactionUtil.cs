@@ -143,7 +143,7 @@ namespace Brabevia
             }
             if (HareketYonlendirmeTip == 1)
             {
-                sql.Append(" AND Tarih < " + DateTimeUtil.D2t(tarih) + " AND Tarih >= " + DateTimeUtil.D2t(tarih) + " Order by Tarih DESC");                
+                sql.Append(" AND Tarih < " + DateTimeUtil.D2t(tarih) + " AND Tarih >= " + DateTimeUtil.D2t(tarih.Date) + " Order by Tarih DESC");                
             }
 
             DataTable dtHareketYon = transactionTb.GetDataTableSQL(sql.ToString());

@@ -31,6 +31,7 @@ namespace Brabevia.Tests
 
             Assert.Equal(ali, KartIdUtil.checkKartId(c, "1234"));
             Assert.Equal("", KartIdUtil.checkKartId(c, "9999"));
+            Assert.Equal(digerAli, KartIdUtil.checkKartId(diger, "1234"));
 
             Assert.Equal(0, KartIdUtil.KartIdKontrol("4321", tb, gun, out pid));
             Assert.Equal(ali, pid);

@@ -80,6 +80,8 @@ namespace Brabevia.Tests
             Assert.Equal(1, TransactionUtil.YonBul(tb, p1, gun.AddHours(18), 1, 12));
             TransactionUtil.YonDuzelt(tb, p1, gun.AddHours(18), 1, 1);
             Assert.Equal("1,1,2", Yonler(p1));
+            Assert.Equal(2, TransactionUtil.YonBul(tb, p1, gun.AddHours(12), 1, 12));
+            Assert.Equal(1, TransactionUtil.YonBul(tb, p1, gun.AddHours(7), 1, 12));
 
             string p2 = NewPersonel(2);
             Hareket(p2, 8, 1);

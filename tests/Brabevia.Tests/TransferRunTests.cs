@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 namespace Brabevia.Tests
@@ -57,6 +58,19 @@ namespace Brabevia.Tests
             Assert.Equal(5, log.Length);
             Assert.Equal("001,0000001234,0,2026-12-10 08:00:15", log[0]);
             Assert.Equal(log, File.ReadAllLines(dir + "HareketYedek.txt"));
+        }
+
+        [Fact]
+        public void MainLeavesTheRecordsOnTheTerminalWhenTheDatabaseFails()
+        {
+            string c = f.NewCompany(0, "");
+            File.WriteAllText(dir + "Ayarlar.txt", "<Setings><PdksDB connectionString=\"Data Source=127.0.0.1,1;Connect Timeout=2\"/>" + Terminal("1", 4370, c) + "</Setings>");
+            File.WriteAllText(dir + "127.0.0.1_4370.txt", "1234,2026-12-10 08:00:00\n");
+
+            Assert.Throws<TargetInvocationException>(() => RunMain());
+            TopClass.SI.ConnectionString = f.ConnectionString;
+
+            Assert.Equal("1234,2026-12-10 08:00:00\n", File.ReadAllText(dir + "127.0.0.1_4370.txt"));
         }
 
         [Fact]

@@ -139,7 +139,7 @@ namespace Brabevia
                     String t_TerminalNo = node.Attributes.GetNamedItem("TerminalNo").Value;
 
                     TermInfo term = new TermInfo();
-                    term.Gecerli = t_Gecerli == "1" ? true : false; ;
+                    term.Gecerli = t_Gecerli == "1";
                     term.Adres = t_Adres;
                     term.Port = Int32.Parse(t_Port);
                     term.DeviceID = Int32.Parse(t_DeviceID);

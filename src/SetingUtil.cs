@@ -9,14 +9,14 @@ namespace Brabevia
             SQLiteDb db = new SQLiteDb("BrabeviaSvr.DB", "AppSeting");
 
             Int32.TryParse(Getvalue(db, "aktarimType"), out SI.aktarimType);
-            SI.yedekAl  =  (Getvalue(db, "yedekAl") == "1" ? 1 : 0) == 0 ? false : true;
+            SI.yedekAl  =  Getvalue(db, "yedekAl") == "1";
             SI.uiSkin  = Getvalue(db, "uiSkin");
             SI.gridFilitre = GetvalueInt(db, "gridFilitre");
             Int32.TryParse(Getvalue(db, "txtFormatType"), out SI.txtFormatType);
             SI.txtFormatDeseni = Getvalue(db, "txtFormatDeseni");
             SI.txtFile = Getvalue(db, "txtFile");
             SI.txtBakupFile = Getvalue(db, "txtBakupFile");
-            SI.dosyaEkle = (Getvalue(db, "dosyaEkle") == "1" ? 1 : 0) == 0 ? false : true;
+            SI.dosyaEkle = Getvalue(db, "dosyaEkle") == "1";
             SI.DbProvider = Getvalue(db, "DbProvider");
             SI.ConnectionString = Getvalue(db, "ConnectionString");
             SI.TableInsert = Getvalue(db, "TableInsert");

@@ -85,7 +85,7 @@ namespace Brabevia
 					case "Year":
 						tf.Year_Start = int.Parse(node.Attributes.GetNamedItem("Start").Value);
 						tf.Year_Lengt = int.Parse(node.Attributes.GetNamedItem("Lengt").Value);
-						tf.Year_AddPrefix20 = (node.Attributes.GetNamedItem("AddPrefix20").Value!="True")?false:true;
+						tf.Year_AddPrefix20 = node.Attributes.GetNamedItem("AddPrefix20").Value == "True";
 						break;
 					case "Month":
 						tf.Month_Start = int.Parse(node.Attributes.GetNamedItem("Start").Value);

@@ -11,7 +11,7 @@ namespace Brabevia
         {
             CompanyData cd = new CompanyData();
             GLDocument gld = new GLDocument("Company", TopClass.SI.ConnectionString);
-            Boolean b = gld.GetL("CompanyId", Id);
+            gld.GetL("CompanyId", Id);
 
             cd.Unvan = gld.GetItem("Unvan");
             cd.KisaUnvan = gld.GetItem("KisaUnvan");

@@ -28,7 +28,7 @@ namespace Brabevia
         public static int KartIdKontrol(string KartId, GLDocument personelTb,DateTime dt ,out string personelId )
         {
             personelId = "";
-            bool sonuc = personelTb.Get("CompanyId = " + TopClass.SI.CompanyId + " AND (KartId = '" + Quote(KartId) + "' OR YedekKartId = '" + Quote(KartId) + "')");
+            personelTb.Get("CompanyId = " + TopClass.SI.CompanyId + " AND (KartId = '" + Quote(KartId) + "' OR YedekKartId = '" + Quote(KartId) + "')");
             if (personelTb.FoundCount < 1)
             {
                 return 1;
@@ -87,7 +87,7 @@ namespace Brabevia
         public static int KartIdKontrol2(string KartId, GLDocument personelTb, int companyId, out string personelId)
         {
             personelId = "";
-            bool sonuc = personelTb.Get("CompanyId = " + companyId + " AND (KartId = '" + Quote(KartId) + "' OR YedekKartId = '" + Quote(KartId) + "')");
+            personelTb.Get("CompanyId = " + companyId + " AND (KartId = '" + Quote(KartId) + "' OR YedekKartId = '" + Quote(KartId) + "')");
             if (personelTb.FoundCount < 1)
             {
                 return 1;

@@ -20,8 +20,7 @@ namespace Brabevia
         {
             TopClass topc = TopClass.Instance;
 
-            int a = LoadConfig("Ayarlar.txt");
-            if (a == -1)
+            if (LoadConfig("Ayarlar.txt") == -1)
                 return;
 
             TopClass.SI.ConnectionString = connectionString;

@@ -439,7 +439,7 @@ namespace Brabevia
                     transactionTb.SetItem("Yon", list[i].Yon.ToString());
                     transactionTb.SetItem("Fonksiyon", "8");
 
-                    bool b = transactionTb.Add();
+                    transactionTb.Add();
 
                     transactionTb.SqlExecute("UPDATE PersonelTransaction SET Fonksiyon = '8' WHERE TransactionId = " + list[i].TransactionId);
 
@@ -540,7 +540,7 @@ namespace Brabevia
                             transactionTb.SetItem("Yon", list[i].Yon.ToString());
                             transactionTb.SetItem("Fonksiyon", "0");
 
-                            bool b = transactionTb.Add();
+                            transactionTb.Add();
                             if (list[i].TransactionId == "")
                                 continue;
 

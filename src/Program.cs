@@ -69,7 +69,7 @@ namespace Brabevia
                     {
                         TopClass.SI.CompanyId = t.CompanyNo;
                         TermTransactionUtil.AddTransactionList(list);
-                        lock (lockerx)
+                        lock (logFileLock)
                         {
                             StreamWriter wrtT = File.AppendText(myFileLog);
                             StreamWriter wrtTBackUp = File.AppendText(myFileLogBackUp);
@@ -174,7 +174,7 @@ namespace Brabevia
 
 
 
-        private static readonly object lockerx = new object();
+        private static readonly object logFileLock = new object();
 
     }
 }

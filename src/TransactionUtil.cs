@@ -389,8 +389,8 @@ namespace Brabevia
             int RaslantiSuresi = fu.GetInt(tranParam, "RaslantiSuresi");
 
             DateTime onceki_gun = tarih.Date.AddDays(-1);
-	        DateTime adimiz = tarih.AddHours(23).AddMinutes(59);
-	        DateTime ertesi_gun = adimiz.AddDays(1);
+	        DateTime gun_sonu = tarih.AddHours(23).AddMinutes(59);
+	        DateTime ertesi_gun = gun_sonu.AddDays(1);
 
             List<TmpTransaction> list = new List<TmpTransaction>();
 	        personelTb.GetL("PersonelId", personelId);
